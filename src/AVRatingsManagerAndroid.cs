@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AVRatingsManagerAndroid : AVRatingsManager
+{
+    protected override void OnStart()
+    {
+        base.OnStart();
+    }
+
+    public override void AskToRate()
+    {
+        // The Android-side prompt runs first, then the shared base handling.
+        AVAndroidInterface.RateGame("Angry Gran Run", "com.torriro.angrygranrun");
+
+        base.AskToRate();
+    }
+}
