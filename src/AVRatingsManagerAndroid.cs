@@ -10,7 +10,7 @@ public class AVRatingsManagerAndroid : AVRatingsManager
     public override void AskToRate()
     {
         // The Android-side prompt runs first, then the shared base handling.
-        AVAndroidInterface.RateGame("Angry Gran Run", "com.torriro.angrygranrun");
+        AVAndroidInterface.RateGame("Rex Racer", AVAppConstants.AndroidPackageName);
 
         base.AskToRate();
     }

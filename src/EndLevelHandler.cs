@@ -222,8 +222,8 @@ public class EndLevelHandler : AVButtonHandler {
 			soundControl.PlayMenuMusic();
 			bannerHandler.ShowBannerWithConfig(AVAdPositionConfiguration.eAdConfigBottomCenter);
 			gameObject.SetActive(false);
-			gameTransition.HideScreen();
-			levelSelect.ShowScreen();
+			gameTransition.HideScreen(null);
+			levelSelect.ShowScreen(null);
 			
 			CameraFollow2D follower = Camera.main.GetComponent<CameraFollow2D>();
 			
@@ -238,7 +238,7 @@ public class EndLevelHandler : AVButtonHandler {
 			soundControl.PlayMenuMusic();
 			bannerHandler.ShowBannerWithConfig(AVAdPositionConfiguration.eAdConfigBottomCenter);
 			gameObject.SetActive(false);
-			gameTransition.HideScreen();
+			gameTransition.HideScreen(null);
 			
 			CameraFollow2D follower = Camera.main.GetComponent<CameraFollow2D>();
 			if(follower != null)

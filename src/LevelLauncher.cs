@@ -22,7 +22,7 @@ public class LevelLauncher : AVButtonHandler
 		// The level is read before hiding in case hiding changes the screen.
 		string levelToHide = screenToHide.levelToLoad;
 		soundControl.PlayClipImmediatley(SoundController.ClipName.click);
-		screenToHide.HideScreen();
+		screenToHide.HideScreen(null);
 		screenToShow.ShowScreen(levelToHide);
 	}
 

@@ -1,0 +1,6 @@
+public enum AVMsgBoxResponse
+{
+    YES,
+    NO,
+    OK
+}

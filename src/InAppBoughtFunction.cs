@@ -1,0 +1,2 @@
+// What a bought item grants.
+public delegate void InAppBoughtFunction();
