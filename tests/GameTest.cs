@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		_ = Server.Port;
 		Log = Example.Start(Data);
 	}
 

@@ -120,8 +120,11 @@ namespace UnityEngine
 
 		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused, false);
 
+		// A finger reaches only an enabled collider, as Unity's mouse messages do.
 		public static void Tap(GameObject go)
 		{
+			if (go.GetComponent<Collider>() is Collider c && !c.enabled)
+				return;
 			Send(go, "OnMouseDown");
 			Send(go, "OnPress", true);
 			Send(go, "OnMouseUp");
