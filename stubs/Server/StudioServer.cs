@@ -13,6 +13,8 @@ public class StudioServer
 	public int Port;
 	// Push tokens recorded by token/add, in arrival order.
 	public List<string> Tokens = new();
+	// The house-ad feed's XML when a test sets one, else adverts.xml.
+	public string Feed;
 
 	public static void Main(string[] args)
 	{
@@ -63,7 +65,7 @@ public class StudioServer
 			path = path.Split('?')[0];
 			string type = "text/plain";
 			byte[] answer = null;
-			if (path.StartsWith("/a/ad/")) (type, answer) = ("text/xml", File("adverts.xml"));
+			if (path.StartsWith("/a/ad/")) (type, answer) = ("text/xml", Feed != null ? Encoding.UTF8.GetBytes(Feed) : File("adverts.xml"));
 			else if (path.StartsWith("/a/img/")) (type, answer) = ("image/png", File("blank.png"));
 			else if (start[0] == "POST" && path == "/api")
 			{
