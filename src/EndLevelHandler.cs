@@ -89,10 +89,12 @@ public class EndLevelHandler : AVButtonHandler {
 		
 		scoreText.text = "" + score;
 		
-		int level = int.Parse(levelNumber);
+		// A custom level is named by its file (longer than three characters); it saves nothing.
+		bool customLevel = levelNumber.Length > 3;
+		int level = customLevel ? 0 : int.Parse(levelNumber);
 		
 		//show and hide next level button
-		nextLevelButton.SetActive(level < 40);
+		nextLevelButton.SetActive(!customLevel && level < 40);
 		
 		starsOnLevel = 0;
 		
@@ -124,7 +126,7 @@ public class EndLevelHandler : AVButtonHandler {
 			}
 		}
 		
-		if(levelComplete)
+		if(levelComplete && !customLevel)
 		{
 			// This call also records the best time and unlocks the next level, so it runs before
 			// the leaderboard time is read.

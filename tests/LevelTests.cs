@@ -138,6 +138,14 @@ public class LevelTests : GameTest
 		Assert.Equal(new Vector3(2, 1, 0), Bike.body.transform.position);
 		Do("move 5 1");
 		Assert.Equal("100", Hud.scoreText.text);
+		Do("move 10 1", "wait 2");
+		EndLevelHandler end = Find<EndLevelHandler>("EndLevelScreen");
+		Assert.Equal("LEVEL COMPLETE", end.titleText.text);
+		Assert.Matches(@"^0:0\d\.\d\d$", end.timeText.text);
+		Assert.Equal("100", end.scoreText.text);
+		Assert.False(Find("3. Next").activeInHierarchy);
+		Assert.All(end.starSprites, s => Assert.Equal("star_unobtained", s.spriteName));
+		Assert.True(GameDataCache.Instance.GetBestTimeForLevel(1) == 9999 && GameDataCache.Instance.GetStarsForLevel(1) == 0 && !GameDataCache.Instance.GetLevelUnlocked(2));
 	}
 
 	[Fact]
