@@ -113,6 +113,11 @@ public static class Example
 				Host.Print("bike body at " + body.position + ", " + body.eulerAngles.z + " degrees");
 				break;
 			case "message":
+				if (w[1] == "AVInAppUnity")
+				{
+					Host.Print("refused: only the store answers AVInAppUnity");
+					return;
+				}
 				Host.SendMessageTo(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 				break;
 			case "show":
@@ -143,7 +148,18 @@ public static class Example
 	static string Label(GameObject g, GameObject screen) =>
 		g == screen || g.transform.parent == screen.transform ? g.name : g.transform.parent.name + "/" + g.name;
 
-	// Each active screen with its texts, buttons and sprites; then the HUD's numbers and the house ad.
+	static readonly Dictionary<Rigidbody, int> shownTorques = new Dictionary<Rigidbody, int>();
+
+	// The z torque the body received since the previous show.
+	static float TorqueSinceShown(Rigidbody body)
+	{
+		float z = body.torques.Skip(shownTorques.GetValueOrDefault(body)).Sum(t => t.z);
+		shownTorques[body] = body.torques.Count;
+		return z;
+	}
+
+	// Each active screen with its texts, buttons and sprites; then the HUD's numbers, the camera, the
+	// torques since the previous show, and the house ad.
 	static void Show()
 	{
 		foreach (GameObject screen in Scene.Screens.Where(s => s != null && s.activeInHierarchy))
@@ -164,7 +180,8 @@ public static class Example
 		}
 		HudHandler hud = Find<HudHandler>("Hud");
 		if (hud.gameObject.activeInHierarchy)
-			Host.Print($"[show] score {hud.scoreText.text}, health {hud.healthBar.ClipRect.width * 100:0}, lives {hud.lifeSprites.Count(l => l.activeSelf)}, bike at {hud.player.body.transform.position}");
+			Host.Print($"[show] score {hud.scoreText.text}, health {hud.healthBar.ClipRect.width * 100:0}, lives {hud.lifeSprites.Count(l => l.activeSelf)}, bike at {hud.player.body.transform.position}"
+				+ $", camera at {Camera.main.transform.position}, wheel torque {TorqueSinceShown(hud.player.frontWheel.rigidbody) + TorqueSinceShown(hud.player.rearWheel.rigidbody):0.##}, body torque {TorqueSinceShown(hud.player.body):0.##}");
 		if (Find("HouseAd").GetComponent<MeshRenderer>().enabled)
 			Host.Print("[show] house ad");
 	}

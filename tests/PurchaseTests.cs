@@ -31,6 +31,8 @@ public class PurchaseTests : GameTest
 		Do("tap NO", "tap 1Bike");
 		Assert.True(Shown("LevelSelectScreen"));
 		Assert.Equal(eBikeTypes.eBikeArmyAtv, GameDataCache.activeBike);
+		Do("message AVInAppUnity OnPurchaseDataReceived rexracerbike2");
+		Assert.False(GameDataCache.Instance.IsBikeUnlocked(2));
 	}
 
 	[Fact]
