@@ -82,7 +82,9 @@ public class AVAndroidInterface : MonoBehaviour
             IntPtr methodID = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
             // CreateJNIArgArray converts each boxed value by its C# type. The bool, int, long,
             // float and string values must line up one-to-one, in order, with the signature.
-            AndroidJNI.CallVoidMethod(m_Activity, methodID, AndroidJNIHelper.CreateJNIArgArray(args));
+            jvalue[] jniArgs = AndroidJNIHelper.CreateJNIArgArray(args);
+            AndroidJNI.CallVoidMethod(m_Activity, methodID, jniArgs);
+            AndroidJNIHelper.DeleteJNIArgArray(args, jniArgs);
         }
         else
         {
@@ -91,6 +93,7 @@ public class AVAndroidInterface : MonoBehaviour
             // array are never used.
             AndroidJNI.CallVoidMethod(m_Activity, methodID, new jvalue[1]);
         }
+        DeleteLocalRefs();
     }
 
     /// <summary>
@@ -107,11 +110,17 @@ public class AVAndroidInterface : MonoBehaviour
         if (args != null && args.Length > 0)
         {
             IntPtr methodID = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-            return AndroidJNI.CallBooleanMethod(m_Activity, methodID, AndroidJNIHelper.CreateJNIArgArray(args));
+            jvalue[] jniArgs = AndroidJNIHelper.CreateJNIArgArray(args);
+            bool retValue = AndroidJNI.CallBooleanMethod(m_Activity, methodID, jniArgs);
+            AndroidJNIHelper.DeleteJNIArgArray(args, jniArgs);
+            DeleteLocalRefs();
+            return retValue;
         }
 
         IntPtr methodId = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-        return AndroidJNI.CallBooleanMethod(m_Activity, methodId, new jvalue[1]);
+        bool result = AndroidJNI.CallBooleanMethod(m_Activity, methodId, new jvalue[1]);
+        DeleteLocalRefs();
+        return result;
     }
 
     /// <summary>
@@ -128,10 +137,16 @@ public class AVAndroidInterface : MonoBehaviour
         if (args != null && args.Length > 0)
         {
             IntPtr methodID = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-            return AndroidJNI.CallIntMethod(m_Activity, methodID, AndroidJNIHelper.CreateJNIArgArray(args));
+            jvalue[] jniArgs = AndroidJNIHelper.CreateJNIArgArray(args);
+            int retValue = AndroidJNI.CallIntMethod(m_Activity, methodID, jniArgs);
+            AndroidJNIHelper.DeleteJNIArgArray(args, jniArgs);
+            DeleteLocalRefs();
+            return retValue;
         }
         IntPtr methodId = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-        return AndroidJNI.CallIntMethod(m_Activity, methodId, new jvalue[1]);
+        int result = AndroidJNI.CallIntMethod(m_Activity, methodId, new jvalue[1]);
+        DeleteLocalRefs();
+        return result;
     }
 
     /// <summary>
@@ -149,11 +164,28 @@ public class AVAndroidInterface : MonoBehaviour
         if (args != null && args.Length > 0)
         {
             IntPtr methodID = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-            return AndroidJNI.CallStringMethod(m_Activity, methodID, AndroidJNIHelper.CreateJNIArgArray(args));
+            jvalue[] jniArgs = AndroidJNIHelper.CreateJNIArgArray(args);
+            string retValue = AndroidJNI.CallStringMethod(m_Activity, methodID, jniArgs);
+            AndroidJNIHelper.DeleteJNIArgArray(args, jniArgs);
+            DeleteLocalRefs();
+            return retValue;
         }
 
         IntPtr methodId = AndroidJNI.GetMethodID(m_ActivityClass, function, sig);
-        return AndroidJNI.CallStringMethod(m_Activity, methodId, new jvalue[1]);
+        string result = AndroidJNI.CallStringMethod(m_Activity, methodId, new jvalue[1]);
+        DeleteLocalRefs();
+        return result;
+    }
+
+    /// <summary>
+    /// Releases the class and activity references a Call* helper took. Calls from the game thread
+    /// never return to Java to have them freed, so each call releases its own.
+    /// </summary>
+    private static void DeleteLocalRefs()
+    {
+        AndroidJNI.DeleteLocalRef(m_ActivityClass);
+        AndroidJNI.DeleteLocalRef(m_Activity);
+        AndroidJNI.DeleteLocalRef(m_CLSActivity);
     }
 
     /// <summary>

@@ -9,8 +9,8 @@ public class BackButtonHandler : MonoBehaviour
 	void Update () 
 	{
 		// Escape closes the store page if it is open and otherwise opens the quit prompt, ending
-		// this frame's work.
-		if(Input.GetKeyDown(KeyCode.Escape))
+		// this frame's work; while both screens below are assigned it swaps them instead.
+		if(Input.GetKeyDown(KeyCode.Escape) && (objectToHide == null || objectToShow == null))
 		{
 			if(appStorePage.gameObject.activeInHierarchy)
 			{

@@ -121,15 +121,18 @@ public class DynamicAds : MonoBehaviour {
 		gameObject.transform.localScale = largeScale;
 		if(loadedAd && meshRender.enabled)
 		{
-			// Full-screen ads are hidden before the store opens, which also advances the rotation.
+			// Full-screen ads are hidden before the store opens, which also advances the rotation,
+			// so the tapped ad's url and slot are kept first.
+			string clickedUrl = url;
+			string clickedSlot = slotIdReference;
 			if(isFullScreen) {
 				Hide();
 			}
 			
-			GoogleAnalytics.Instance.LogEvent("House Ad Clicked",slotIdReference,url,0L);
+			GoogleAnalytics.Instance.LogEvent("House Ad Clicked",clickedSlot,clickedUrl,0L);
 			
-			Debug.Log("Advert URL: " + url);
-			AVHouseAdInterface.OpenHouseAdUrl(url,slotIdReference);
+			Debug.Log("Advert URL: " + clickedUrl);
+			AVHouseAdInterface.OpenHouseAdUrl(clickedUrl,clickedSlot);
 		}
 	}
 	

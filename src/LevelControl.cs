@@ -74,7 +74,7 @@ public class LevelControl : MonoBehaviour
 		{
 			// The list is cleared after the loop, so indices stay valid while objects are
 			// destroyed.
-			GameObject.Destroy(PickupObjects[p]);
+			GameObject.Destroy(PickupObjects[p].gameObject);
 		}
 
 		PickupObjects.Clear();
@@ -192,7 +192,7 @@ public class LevelControl : MonoBehaviour
 					Vector3 forceToApply = mineToBikeVector;
 					forceToApply.Normalize();
 					forceToApply = forceToApply * minePower;
-					player.body.AddForceAtPosition(forceToApply, mineToBikeVector, ForceMode.Impulse);
+					player.body.AddForceAtPosition(forceToApply, pickup.transform.position, ForceMode.Impulse);
 
 					if (!hud.AddDamage(damagePerMine))
 					{
@@ -218,6 +218,8 @@ public class LevelControl : MonoBehaviour
 	// -----------------------------------------------------------------------------
 	IEnumerator EndLevel(bool wasComplete)
 	{
+		// A second end in the same frame (a mine and ground contact) is dropped.
+		if (gameOver) yield break;
 		CameraFollow2D mainCamera = Camera.main.GetComponent<CameraFollow2D>();
 		if (mainCamera != null)
 		{

@@ -414,12 +414,12 @@ public class PlayerController : MonoBehaviour
         Rigidbody rb = frontWheel.GetComponent<Rigidbody>();
 		rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 		Vector3 direction = rb.transform.position - explosion.transform.position;
-        rb.AddForceAtPosition(explosionForce * direction, direction);
+        rb.AddForceAtPosition(explosionForce * direction, explosion.transform.position);
 
         rb = rearWheel.GetComponent<Rigidbody>();
 		rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 		direction = rb.transform.position - explosion.transform.position;
-		rb.AddForceAtPosition(explosionForce * direction, direction);
+		rb.AddForceAtPosition(explosionForce * direction, explosion.transform.position);
 	
         rb = body.rigidbody;
 		rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;

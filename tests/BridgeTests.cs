@@ -29,6 +29,12 @@ public class BridgeTests : GameTest
 		Assert.False(AVAndroidInterface.GooglePlay.IsSignedIn());
 		AVAndroidInterface.GooglePlay.SignIn();
 		Assert.True(AVAndroidInterface.GooglePlay.IsSignedIn());
+		// Calls from the game thread release their references, or the VM's table overflows.
+		for (int i = 0; i < 600; i++)
+		{
+			AVAndroidInterface.RateGame("Rex Racer", "com.torriro.rexracer");
+			Assert.True(AVAndroidInterface.isOnline() && AVAndroidInterface.AdMob.GetAdHeight() == 50 && AVAndroidInterface.Facebook.User.GetUserID() != null);
+		}
 	}
 
 	[Fact]

@@ -58,9 +58,11 @@ public class LevelTests : GameTest
 		string log = Do("move 10 1", "move 10.3 1", "wait 0.2");
 		Assert.Equal("100", Hud.scoreText.text);
 		Assert.Single(Pickups, false);
+		int torques = Bike.body.torques.Count;
 		log += Do("move 24 1");
 		Assert.Equal(0.6f, Health, 3);
 		Assert.True(Bike.body.forces.Last().x < -45);
+		Assert.Equal(0, Bike.body.torques.Skip(torques).Sum(t => t.z), 3);
 		Do("move 15 1");
 		Assert.Equal(1, Health);
 		Assert.Contains("coinPickup", log);

@@ -39,6 +39,10 @@ public class PlatformTests : GameTest
 		Do("move 10 1", "move 20 1", "move 30 1", "move 40 1", "wait 2.5");
 		Assert.Contains("[show] house ad", Do("show"));
 		Assert.Contains(Store + "com.torriro.dinodash, rexracer, EndLevel1)", Do("tap HouseAd"));
+		// A full-screen ad hides on the tap, moving to the next slot, and still opens the tapped ad.
+		Find<DynamicAds>("HouseAd").isFullScreen = true;
+		Assert.Contains(Store + "com.torriro.pandapilot, rexracer, EndLevel2)", NextAd());
+		Assert.False(Find<MeshRenderer>("HouseAd").enabled);
 	}
 
 	[Fact]

@@ -20,10 +20,17 @@ namespace UnityEngine
 					case long j: a[n].j = j; break;
 					case float f: a[n].f = f; break;
 					case double d: a[n].d = d; break;
-					case string s: a[n].l = AndroidJNI.Ref(s); break;
+					case string s: a[n].l = AndroidJNI.Local(AndroidJNI.Ref(s)); break;
 					default: throw new ArgumentException("no JNI type for " + args[n]?.GetType());
 				}
 			return a;
+		}
+
+		public static void DeleteJNIArgArray(object[] args, jvalue[] jniArgs)
+		{
+			for (int n = 0; n < args.Length; n++)
+				if (args[n] is string)
+					AndroidJNI.DeleteLocalRef(jniArgs[n].l);
 		}
 	}
 
@@ -35,6 +42,22 @@ namespace UnityEngine
 		static readonly List<object> refs = new();
 		// The Java exception a failed lookup left pending, thrown by the next call.
 		static string pending;
+		// Local references held (classes, objects, strings): the game thread never returns to Java,
+		// so they stay until deleted, and the VM aborts when its table of 512 overflows.
+		static int locals;
+
+		internal static IntPtr Local(IntPtr p)
+		{
+			if (p != IntPtr.Zero && ++locals > 512)
+				throw new InvalidOperationException("JNI ERROR (app bug): local reference table overflow (max=512)");
+			return p;
+		}
+
+		public static void DeleteLocalRef(IntPtr obj)
+		{
+			if (obj != IntPtr.Zero)
+				locals--;
+		}
 
 		internal static IntPtr Ref(object o)
 		{
@@ -57,13 +80,13 @@ namespace UnityEngine
 		public static int AttachCurrentThread() => 0;
 
 		public static IntPtr FindClass(string name) =>
-			Lookup(name == Player || name == AndroidDevice.Class, new JRef("class", name), "NoClassDefFoundError: " + name);
+			Local(Lookup(name == Player || name == AndroidDevice.Class, new JRef("class", name), "NoClassDefFoundError: " + name));
 
 		public static IntPtr GetStaticFieldID(IntPtr cls, string name, string sig) =>
 			Lookup(Is(cls, "class", Player) && name == "currentActivity" && sig == "Landroid/app/Activity;", new JRef("field", name), $"NoSuchFieldError: {name} {sig}");
 
 		public static IntPtr GetStaticObjectField(IntPtr cls, IntPtr field) =>
-			Lookup(Is(field, "field", "currentActivity"), new JRef("object", AndroidDevice.Class), "NullPointerException");
+			Local(Lookup(Is(field, "field", "currentActivity"), new JRef("object", AndroidDevice.Class), "NullPointerException"));
 
 		public static IntPtr GetMethodID(IntPtr cls, string name, string sig) =>
 			Lookup(Is(cls, "class", AndroidDevice.Class) && AndroidDevice.Has(name, sig), new JRef("method", name + sig), $"NoSuchMethodError: {name} {sig}");

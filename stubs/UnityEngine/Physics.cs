@@ -29,7 +29,12 @@ namespace UnityEngine
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { forces.Add(force); lastMode = mode; }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
+		// Off the body's position the force also turns it: the torque is the lever arm crossed with the force.
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
+		{
+			AddForce(force, mode);
+			AddTorque(Vector3.Cross(position - transform.position, force), mode);
+		}
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { torques.Add(torque); lastMode = mode; }
 	}
 
