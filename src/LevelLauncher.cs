@@ -20,10 +20,10 @@ public class LevelLauncher : AVButtonHandler
 	private void LaunchLevel()
 	{
 		// The level is read before hiding in case hiding changes the screen.
-		string levelToHide = screenToHide.levelToLoad;
+		string levelToLoad = screenToHide.levelToLoad;
 		soundControl.PlayClipImmediatley(SoundController.ClipName.click);
 		screenToHide.HideScreen(null);
-		screenToShow.ShowScreen(levelToHide);
+		screenToShow.ShowScreen(levelToLoad);
 	}
 
 }
