@@ -83,9 +83,9 @@ public class EndLevelHandler : AVButtonHandler {
 		int minutes = Mathf.FloorToInt(levelTime/60);
 		int seconds = Mathf.FloorToInt(levelTime - minutes*60);
 		// Time is shown as m:ss.ff, e.g. 75.37 s gives 1:15 plus ".37".
-		float diff = levelTime%1;
+		float secondFraction = levelTime%1;
 		
-		timeText.text = string.Format("{0:0}:{1:00}", minutes, seconds) + Mathf.Min(diff, 0.99f).ToString(".00");
+		timeText.text = string.Format("{0:0}:{1:00}", minutes, seconds) + Mathf.Min(secondFraction, 0.99f).ToString(".00");
 		
 		scoreText.text = "" + score;
 		

@@ -67,9 +67,9 @@ public class HudHandler : AVButtonHandler {
 		int timeMinutes = Mathf.FloorToInt(timeTaken/60);
 		int timeSeconds = Mathf.FloorToInt(timeTaken-(timeMinutes*60));
 		// This adds the fractional second, so 65.37 shows as "1:05.37".
-		float decimalMins = timeTaken % 1;
+		float secondFraction = timeTaken % 1;
 
-		TimeText.text = string.Format("{0:0}:{1:00}", timeMinutes, timeSeconds) + Mathf.Min(decimalMins, 0.99f).ToString(".00");
+		TimeText.text = string.Format("{0:0}:{1:00}", timeMinutes, timeSeconds) + Mathf.Min(secondFraction, 0.99f).ToString(".00");
 	}
 	/// <summary>
 	/// Returns true when the last life is used up. A call with no lives left would index -1.
