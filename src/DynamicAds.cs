@@ -45,8 +45,7 @@ public class DynamicAds : MonoBehaviour {
 			// rotation where it left off on the last run.
 			nextHouseAdIncrement = PlayerPrefs.GetInt(AdPrefsPrefix + uniqueDynamicAdId.ToString(), nextHouseAdIncrement);
 			
-			int increment = nextHouseAdIncrement;
-			slotIdReference = adSlotPrefix + increment.ToString();
+			slotIdReference = adSlotPrefix + nextHouseAdIncrement.ToString();
 		}
 		else {
 			slotIdReference = adSlotPrefix;
@@ -178,14 +177,14 @@ public class DynamicAds : MonoBehaviour {
 			// the position for the next run.
 			nextHouseAdIncrement += 1;
 			
-			string fourthslot = adSlotPrefix + nextHouseAdIncrement.ToString();
+			string nextSlot = adSlotPrefix + nextHouseAdIncrement.ToString();
 			
-			if(AVHouseAdManager.Manager.GetAdvertAtSlot(fourthslot) == null) {
+			if(AVHouseAdManager.Manager.GetAdvertAtSlot(nextSlot) == null) {
 				nextHouseAdIncrement = 1;
-				fourthslot = adSlotPrefix + nextHouseAdIncrement.ToString();
+				nextSlot = adSlotPrefix + nextHouseAdIncrement.ToString();
 			}
 			
-			ReloadAdWithSlotId(adSlotPrefix + nextHouseAdIncrement.ToString());
+			ReloadAdWithSlotId(nextSlot);
 			
 			PlayerPrefs.SetInt(AdPrefsPrefix + uniqueDynamicAdId.ToString(), nextHouseAdIncrement);
 			PlayerPrefs.Save();
