@@ -176,7 +176,7 @@ public class GameTransition : ScreenTransition {
 		mesh.vertices = vertices;
 		mesh.triangles = triangles;
 		
-		MeshCollider meshCollider = container.AddComponent<MeshCollider>() as MeshCollider;
+		MeshCollider meshCollider = container.AddComponent<MeshCollider>();
 		meshCollider.sharedMesh = mesh;
 	}
 
@@ -283,7 +283,7 @@ public class GameTransition : ScreenTransition {
 			mesh.vertices = vertices;
 			mesh.triangles = triangles;
 			
-			MeshCollider meshCollider = container.AddComponent<MeshCollider>() as MeshCollider;
+			MeshCollider meshCollider = container.AddComponent<MeshCollider>();
 			meshCollider.sharedMesh = mesh;
 		}
 	}
