@@ -92,7 +92,7 @@ public class AchievementHandler : MonoBehaviour
 	
 	void Start () 
 	{
-		achievementsCompleted = new bool[30];
+		achievementsCompleted = new bool[(int)eAchievements.eMAXACHIEVEMENTS];
 		for(int achItr = 0; achItr < achievementsCompleted.Length; achItr ++)
 		{
 			// GetInt returns 0 for a missing key, so an achievement never saved reads as not
@@ -179,9 +179,8 @@ public class AchievementHandler : MonoBehaviour
 			
 			if(check3Stars)
 			{
-				// Slots 5 to 8 are read directly, so they must stay the four block achievements in
-				// eAchievements. The overall award is checked only after one block completes.
-				if(achievementsCompleted[5] && achievementsCompleted[6] && achievementsCompleted[7] && achievementsCompleted[8])
+				// The overall award is checked only after one block completes.
+				if(achievementsCompleted[(int)eAchievements.get3StarsOn1_10] && achievementsCompleted[(int)eAchievements.get3StarsOn11_20] && achievementsCompleted[(int)eAchievements.get3StarsOn21_30] && achievementsCompleted[(int)eAchievements.get3StarsOn31_40])
 				{
 					CompleteAchievement(eAchievements.get3StarsOn_All);
 				}

@@ -106,7 +106,7 @@ public class EndLevelHandler : AVButtonHandler {
 				AVAdMobManager.Instance.ShowBanner(); //re-enable banner when popup hides
 			});
 		}
-		else if(!gameDataCache.IsBikeUnlocked(4))
+		else if(!gameDataCache.IsBikeUnlocked((int)eBikeTypes.eRockBike))
 		{
 			// The upsell only appears at these play counts and stops once bike 4 is owned.
 			if(gameDataCache.LevelPlaysTotal == 5 || gameDataCache.LevelPlaysTotal == 15 || gameDataCache.LevelPlaysTotal == 30 || gameDataCache.LevelPlaysTotal == 50)
@@ -118,7 +118,7 @@ public class EndLevelHandler : AVButtonHandler {
 					AVAdMobManager.Instance.ShowBanner(); //re-enable banner when popup hides
 					
 					// Switches to the new bike only if the purchase actually went through.
-					if(gameDataCache.IsBikeUnlocked(4))
+					if(gameDataCache.IsBikeUnlocked((int)eBikeTypes.eRockBike))
 					{
 						GameDataCache.activeBike = eBikeTypes.eBikeQuadGreen;
 					}

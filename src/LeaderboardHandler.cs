@@ -7,11 +7,11 @@ public class LeaderboardHandler : MonoBehaviour {
 	public void UpdateLeaderboardScore(eLeaderboards leaderboard, float score) {
 		// Only indices 0 to 4 map to a key. Each valid submission also resends the all-levels
 		// total, unless the cache returns -1 for it.
-		if ((int)leaderboard >= 0 && (int)leaderboard <= 4) {
+		if ((int)leaderboard >= 0 && (int)leaderboard <= (int)eLeaderboards.levels_All) {
 			AVGooglePlayInterface.UpdateLeaderboard(playLeaderboardKeys[(int)leaderboard],score);
 			float totalTimes =  gameDataCache.GetLeaderboardTime(eLeaderboards.levels_All);
 			if (totalTimes != -1) {
-				AVGooglePlayInterface.UpdateLeaderboard(playLeaderboardKeys[4], totalTimes);
+				AVGooglePlayInterface.UpdateLeaderboard(playLeaderboardKeys[(int)eLeaderboards.levels_All], totalTimes);
 			}
 		} else {
 			Debug.Log ("Incorrect leaderboard type: "+leaderboard.ToString());
