@@ -348,23 +348,23 @@ public class PlayerController : MonoBehaviour
 			}
 
             //get the local rotation of the body % 360
-            float bodyLocalY = Mathf.Abs(body.transform.localRotation.eulerAngles.z) % 360;
+            float bodyLocalZ = Mathf.Abs(body.transform.localRotation.eulerAngles.z) % 360;
             //And subtract 360 to get values from -180 to 180
-            if (bodyLocalY > 180)
-                bodyLocalY -= 360;
+            if (bodyLocalZ > 180)
+                bodyLocalZ -= 360;
 
             //If the bike is within certain rotation limits
-            if (bodyLocalY > -100 && bodyLocalY < 100)
+            if (bodyLocalZ > -100 && bodyLocalZ < 100)
             {
                 //Clamp within the limits
-                bodyLocalY = Mathf.Clamp(bodyLocalY, -60, 60);
+                bodyLocalZ = Mathf.Clamp(bodyLocalZ, -60, 60);
                 //Move the bike back towards center
-                body.AddTorque(new Vector3(0,0,-bodyLocalY * rotateHelpForce * Time.deltaTime));
+                body.AddTorque(new Vector3(0,0,-bodyLocalZ * rotateHelpForce * Time.deltaTime));
             }
 			
 			
 			//If we are in the air, moving or tilted far maintain control
-			if(inAir || (body.rigidbody.velocity.magnitude > 1 || bodyLocalY < -80 || bodyLocalY > 80))
+			if(inAir || (body.rigidbody.velocity.magnitude > 1 || bodyLocalZ < -80 || bodyLocalZ > 80))
 			{
 				//Apply control based on air presence
 				if(!inAir)
